@@ -1127,6 +1127,7 @@ namespace Torvoza.Kingshop.SalesPromotion
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnCancel),
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnExport, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionInMenu),
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnImport),
+            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnXiaZai),
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnSaveOption, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionInMenu),
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.btnClose, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionInMenu)});
             this.bar1.OptionsBar.AllowQuickCustomization = false;
@@ -1295,6 +1296,8 @@ namespace Torvoza.Kingshop.SalesPromotion
             this.gvSalesPromotion.OptionsView.ShowGroupPanel = false;
             this.gvSalesPromotion.ShowDeleteMessage = true;
             this.gvSalesPromotion.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.gvSalesPromotion_FocusedRowChanged);
+            this.gvSalesPromotion.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gvSalesPromotion_KeyDown);
+            this.gvSalesPromotion.InitNewRow += new DevExpress.XtraGrid.Views.Grid.InitNewRowEventHandler(this.gvSalesPromotion_InitNewRow);
             // 
             // tableLayoutPanel1
             // 
