@@ -12,16 +12,16 @@ create table goodshandsend (
     id serial primary key,
     type varchar(20) not null,
     buybarcode varchar(30),
-    paymentamount numeric(12, 2) not null default 0,
-    sendquantity numeric(12, 2) not null default 1,
+    paymentamount numeric(12, 2),
+    sendquantity numeric(12, 2),
     sendbarcode varchar(30) not null,
     kscustomer_id varchar(20) not null,
     startdate timestamp not null,
     enddate timestamp not null,
     groupname varchar(50),
-    grouptotal int not null default 0,
-    groupsentquantity int not null default 0,
-    isgroupsendadd boolean not null default false);
+    grouptotal int,
+    groupsentquantity int,
+    isgroupsendadd boolean);
 create table options (name varchar(50) primary key, value varchar(200));
 create table operatelog (id serial primary key, logtype smallint, filename varchar(100), module varchar(50), operation varchar(50),
     content varchar(500), remark varchar(500), userid varchar(20), operatetime timestamp not null);

@@ -88,9 +88,8 @@ namespace Torvoza.Kingshop.SalesPromotion
         private void frmSalesPromotion_Load(object sender, EventArgs e)
         {
          
-            // Rights are applied before setControlState runs at the end of Load. setControlState
-            // later enables or disables the Delete button and grid editing by mode, so the rights
-            // checks here can be overridden.
+            // Rights are applied here and again by setControlState, which enables the Delete button
+            // and grid editing by mode only for a user holding DeleteRec and Modify.
             if (!AccessRightManager.IsHaveRight("KS_SalesPromotion", "AddNew"))
                 gvSalesPromotion.OptionsBehavior.AllowAddRows = DevExpress.Utils.DefaultBoolean.False;
             if (!AccessRightManager.IsHaveRight("KS_SalesPromotion", "Modify"))
@@ -204,11 +203,9 @@ namespace Torvoza.Kingshop.SalesPromotion
             {
                 BusinessCommon.ShowMessage("促销配置成功！", "提示");
                 setControlState(false);
-                BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "保存", "原货品条码：" + _DsMain.Rows[0]["BuyBarcode"].ToString(),"");
-            }
-                // The grid is reloaded whether or not the save succeeded, so unsaved edits are
-                // discarded after a failed save.
+                BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "保存", "原货品条码：" + (_DsMain.Rows.Count > 0 ? _DsMain.Rows[0]["BuyBarcode"].ToString() : ""),"");
                 GetRefreshData();
+            }
         }
 
         /// <summary>
@@ -243,9 +240,8 @@ namespace Torvoza.Kingshop.SalesPromotion
                 // GroupName is moved to position 5 only for the exported file and then put back at
                 // 8, so the sheet columns follow the 下载模板 order.
                 this.gvSalesPromotion.Columns["GroupName"].VisibleIndex = 5;
-                // ".xls" is always appended, so a name typed with that extension ends up as
-                // ".xls.xls".
-                gvSalesPromotion.ExportToXls(fileDialog.FileName + ".xls");
+                // ".xls" is appended unless the name already ends with it.
+                gvSalesPromotion.ExportToXls(fileDialog.FileName.EndsWith(".xls", System.StringComparison.OrdinalIgnoreCase) ? fileDialog.FileName : fileDialog.FileName + ".xls");
                 this.gvSalesPromotion.Columns["GroupName"].VisibleIndex = 8;
                 BusinessCommon.ShowMessage("导出成功", "提示");
                 BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "导出", "","");
@@ -625,20 +621,17 @@ namespace Torvoza.Kingshop.SalesPromotion
                    {
                        // The overlap check for 满就送 looks for other rows with the same amount,
                        // channel and gift barcode whose EndDate is after this row's StartDate. The
-                       // first match is skipped, and a conflict is reported when this row's
-                       // EndDate is on or after a later match's StartDate.
+                       // row itself is skipped, and a conflict is reported when this row's
+                       // EndDate is on or after another match's StartDate.
                        string filter = string.Format("PaymentAmount = '{0}' and  KSCustomer_ID = '{1}' and SendBarcode = '{2}' and EndDate > '{3}'", dr["PaymentAmount"].ToString().Trim(), dr["KSCustomer_ID"].ToString().Trim(), dr["SendBarcode"].ToString().Trim(), dr["StartDate"].ToString());
                        DataRow[] drs = _DsMain.Select(filter);
-                       if (drs.Length > 1)
+                       for (int j = 0; j < drs.Length; j++)
                        {
-                           for (int j = 1; j < drs.Length; j++)
+                           DataRow dr1 = drs[j];
+                           if (dr1 != dr && Convert.ToDateTime(dr["EndDate"]) >= Convert.ToDateTime(dr1["StartDate"]))
                            {
-                               DataRow dr1 = drs[j];
-                               if (Convert.ToDateTime(dr["EndDate"]) >= Convert.ToDateTime(dr1["StartDate"]))
-                               {
-                                   BusinessCommon.ShowMessage("促销时间有冲突！", "提示");
-                                   return false;
-                               }
+                               BusinessCommon.ShowMessage("促销时间有冲突！", "提示");
+                               return false;
                            }
                        }
                    }
@@ -679,13 +672,6 @@ namespace Torvoza.Kingshop.SalesPromotion
                        dtImport = BusinessCommon.GetTxtData(fullFilename, formatString);//构建DataSet数据源
                    }
 
-                   //设置进度条的最大值
-                   frmWaiting.ProgressBarLength = dtImport.Rows.Count;
-
-                   DataTable dtErrorImport = dtImport.Clone();
-                   dtErrorImport.Columns.Add("错误信息", typeof(string));
-
-
                    if (dtImport == null)
                    {
                        BusinessCommon.ShowMessage(LanguageManager.GetLanguage("", "", "没有读取到数据，数据第一行必须是字段名称，请检查！"), "");
@@ -696,6 +682,12 @@ namespace Torvoza.Kingshop.SalesPromotion
                        BusinessCommon.ShowMessage(LanguageManager.GetLanguage("", "", "没有数据导入，请检查！"), "");
                        return bResult;
                    }
+
+                   //设置进度条的最大值
+                   frmWaiting.ProgressBarLength = dtImport.Rows.Count;
+
+                   DataTable dtErrorImport = dtImport.Clone();
+                   dtErrorImport.Columns.Add("错误信息", typeof(string));
 
                    //获取所有的电商渠道信息
                    DataTable goodProvider = KS2_Customer.GetRightCustomerByPlatform(GlobalObject.UserID,(int)GlobalObject.KingshopVersion, false).Result.Tables[0];
@@ -796,21 +788,17 @@ namespace Torvoza.Kingshop.SalesPromotion
                            int groupSendQuantity = 0;
                            int groupTotal = 0;
                            string groupSend = "";
+                           string strGoup = dtImport.Columns.Contains("组号") ? dr["组号"].ToString().Trim() : "";
 
                            // 赠品数量 and 已赠数量 are optional columns; the flags set before the loop say
-                           // whether the sheet has them. A blank cell gives 0, and a non-numeric
-                           // cell makes Convert.ToInt32 throw out of Import.
+                           // whether the sheet has them. A blank or non-numeric cell gives 0.
                            if (isGroupTotal)
                            {
-                               if(string.IsNullOrEmpty(dr["赠品数量"].ToString())) groupTotal=0;
-                               else groupTotal = Convert.ToInt32(dr["赠品数量"]);
+                               int.TryParse(dr["赠品数量"].ToString(), out groupTotal);
                            }
                            if (isGroupSendQuantity)
                            {
-                               if (string.IsNullOrEmpty(dr["已赠数量"].ToString()))
-                                   groupSendQuantity = 0;
-                               else
-                                   groupSendQuantity = Convert.ToInt32(dr["已赠数量"]);
+                               int.TryParse(dr["已赠数量"].ToString(), out groupSendQuantity);
                            }
 
                            // Without a 是否叠加赠送 column, or with a blank cell, the flag becomes
@@ -843,9 +831,9 @@ namespace Torvoza.Kingshop.SalesPromotion
                            // updating the old one. When it matches, the assignments below write
                            // back the same values except IsGroupSendAdd, GroupTotal and
                            // GroupSentQuantity.
-                           if (_DsMain.Select(string.Format("[Type] = '{0}' AND BuyBarcode = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND GroupName = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(),dr["组号"].ToString())).Length != 0)
+                           if (_DsMain.Select(string.Format("[Type] = '{0}' AND BuyBarcode = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND GroupName = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGoup)).Length != 0)
                            {
-                               DataRow drold = _DsMain.Select(string.Format("[Type] = '{0}' AND BuyBarcode = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND GroupName = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), dr["组号"].ToString()))[0];
+                               DataRow drold = _DsMain.Select(string.Format("[Type] = '{0}' AND BuyBarcode = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND GroupName = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGoup))[0];
                                drold["Type"] = dr["赠送类型"];
                                drold["BuyBarcode"] = dr["原货品条形码"];
                                drold["PaymentAmount"] = Convert.ToDecimal(amount);//金额
@@ -854,7 +842,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                                drold["KSCustomer_ID"] = dr["电商渠道编号"];
                                drold["StartDate"] = dr["开始时间"];
                                drold["EndDate"] = dr["结束时间"];
-                               drold["GroupName"] = dr["组号"];
+                               drold["GroupName"] = strGoup;
                                drold["IsGroupSendAdd"] = isSendAddTemp;
                                drold["GroupTotal"] = groupTotal;
                                drold["GroupSentQuantity"] = groupSendQuantity;
@@ -871,7 +859,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                                drnew["KSCustomer_ID"] = dr["电商渠道编号"];
                                drnew["StartDate"] = dr["开始时间"];
                                drnew["EndDate"] = dr["结束时间"];
-                               drnew["GroupName"] = dr["组号"];
+                               drnew["GroupName"] = strGoup;
                                drnew["IsGroupSendAdd"] = isSendAddTemp;
                                drnew["GroupTotal"] = groupTotal;
                                drnew["GroupSentQuantity"] = groupSendQuantity;
@@ -958,12 +946,12 @@ namespace Torvoza.Kingshop.SalesPromotion
         private void setControlState(bool isEnable)
         {
             this.radioGroup1.Enabled = isEnable;
-            this.gvSalesPromotion.OptionsBehavior.Editable = isEnable;
+            this.gvSalesPromotion.OptionsBehavior.Editable = isEnable && AccessRightManager.IsHaveRight("KS_SalesPromotion", "Modify");
 
             this.btnSaveOption.Enabled = isEnable;
             this.btnSave.Enabled = isEnable;
             this.btnCancel.Enabled = isEnable;
-            this.btnDelete.Enabled = !isEnable;
+            this.btnDelete.Enabled = !isEnable && AccessRightManager.IsHaveRight("KS_SalesPromotion", "DeleteRec");
             this.btnRefresh.Enabled = !isEnable;
             this.btnImport.Enabled = !isEnable;
             this.btnExport.Enabled = !isEnable;

@@ -49,6 +49,7 @@ namespace Torvoza.Kingshop.SalesPromotion.Tests
         public frmSalesPromotion Form { get; }
         public DataTable Rules { get { return Get<DataTable>("_DsMain"); } }
         public DataGridView Grid { get { return (DataGridView)Get<Control>("dgSalesPromotion").Controls[0]; } }
+        public Button NewItemRow { get { return Find<Button>(Get<Control>("dgSalesPromotion")).Single(); } }
 
         public T Get<T>(string field)
         {
@@ -89,6 +90,58 @@ namespace Torvoza.Kingshop.SalesPromotion.Tests
             try { action(); }
             finally { timer.Dispose(); }
             return messages;
+        }
+
+        /// <summary>Types text into a grid cell as a user does and leaves the cell.</summary>
+        public void Edit(int row, string field, string text)
+        {
+            Grid.CurrentCell = Grid.Rows[row].Cells[field];
+            Grid.BeginEdit(true);
+            Grid.EditingControl.Text = text;
+            Grid.NotifyCurrentCellDirty(true);
+            Grid.EndEdit();
+        }
+
+        /// <summary>Picks an item in the combo of a grid cell.</summary>
+        public void Pick(int row, string field, string item)
+        {
+            Grid.CurrentCell = Grid.Rows[row].Cells[field];
+            Grid.BeginEdit(true);
+            ((ComboBox)Grid.EditingControl).SelectedItem = item;
+        }
+
+        /// <summary>Presses a key in the grid.</summary>
+        public List<string> Press(Keys key, params Action<Form>[] dialogs)
+        {
+            MethodInfo process = typeof(DataGridView).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+            return Modal(() => process.Invoke(Grid, new object[] { new Message(), key }), dialogs);
+        }
+
+        public static IEnumerable<T> Find<T>(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => Find<T>(c).Prepend(c is T ? (T)(object)c : default(T))).Where(c => c != null);
+        }
+
+        /// <summary>Answers a list dialog: types the filter (where it has a box), chooses the row holding the value and clicks 确定.</summary>
+        public static Action<Form> Choose(string filter, string value)
+        {
+            return f =>
+            {
+                foreach (TextBox box in Find<TextBox>(f)) box.Text = filter;
+                DataGridView list = Find<DataGridView>(f).Single();
+                list.CurrentCell = list.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Equals(c.Value, value))).Cells[0];
+                Find<Button>(f).Single(b => b.Text == "确定").PerformClick();
+            };
+        }
+
+        /// <summary>Answers Mono's file dialog with a path.</summary>
+        public static Action<Form> FileName(string path)
+        {
+            return f =>
+            {
+                Find<ComboBox>(f).ElementAt(1).Text = path;
+                Find<Button>(f).Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
         }
 
         public void Dispose()
