@@ -94,13 +94,13 @@ namespace Torvoza.Kingshop.SalesPromotion.Tests
             foreach (string extension in new[] { ".xls", ".xlsx", ".txt" })
                 using (Screen screen = new Screen())
                 {
-                    string[] existing = { "买就送", "6901001", "", "1", "6901003", "A01", "TB001", "2026-01-01 00:00:00", "2026-12-31 23:59:00", "9", "abc" };
+                    string[] existing = { "满就送", "", "199", "1", "6903001", "", "TB001", "2026-05-01 00:00:00", "2026-05-31 23:59:00", "9", "abc" };
                     string path = WriteFile(extension, Template.Concat(new[] { "赠品数量", "已赠数量" }).ToArray(), Rule, existing);
                     Assert.Equal(new[] { "导入成功" }, screen.Click("导入", ImportFile(path)));
                     Assert.Equal(new object[] { 1, 2, 3, 4, 5 }, screen.Rules.Rows.Cast<DataRow>().Select(r => r["ID"]));
                     DataRow added = DbHelper.Query("select * from goodshandsend where id = 5").Rows[0];
                     Assert.Equal(new object[] { "买就送", "6902001", 0m, 2m, "D4", new DateTime(2026, 8, 1) }, new[] { added["type"], added["buybarcode"], added["paymentamount"], added["sendquantity"], added["groupname"], added["startdate"] });
-                    Assert.Equal(new object[] { 9, 0 }, DbHelper.Query("select grouptotal, groupsentquantity from goodshandsend where id = 1").Rows[0].ItemArray);
+                    Assert.Equal(new object[] { 9, 0 }, DbHelper.Query("select grouptotal, groupsentquantity from goodshandsend where id = 3").Rows[0].ItemArray);
                     Assert.Equal(1, DbHelper.Query("select 1 from operatelog where operation = '导入'").Rows.Count);
                 }
         }

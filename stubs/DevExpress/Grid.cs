@@ -81,11 +81,13 @@ namespace DevExpress.XtraGrid.Columns
     public class GridColumn
     {
         private readonly GridView view;
+        private readonly bool checkBox;
         private RepositoryItem columnEdit;
 
-        internal GridColumn(GridView view, string fieldName)
+        internal GridColumn(GridView view, string fieldName, bool checkBox)
         {
             this.view = view;
+            this.checkBox = checkBox;
             FieldName = fieldName;
             Column = MakeColumn(fieldName);
         }
@@ -117,7 +119,7 @@ namespace DevExpress.XtraGrid.Columns
 
         private DataGridViewColumn MakeColumn(string caption)
         {
-            DataGridViewColumn column = new DataGridViewTextBoxColumn();
+            DataGridViewColumn column = checkBox ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
             RepositoryItemLookUpEdit lookUp = columnEdit as RepositoryItemLookUpEdit;
             RepositoryItemComboBox comboBox = columnEdit as RepositoryItemComboBox;
             if (lookUp != null)
@@ -301,7 +303,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (Columns.Count == 0 && table != null)
                 foreach (DataColumn dataColumn in table.Columns)
                 {
-                    GridColumn column = new GridColumn(this, dataColumn.ColumnName);
+                    GridColumn column = new GridColumn(this, dataColumn.ColumnName, dataColumn.DataType == typeof(bool));
                     Columns.Add(column);
                     VisibleColumns.Add(column);
                     Table.Columns.Add(column.Column);
