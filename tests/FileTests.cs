@@ -43,9 +43,10 @@ namespace Torvoza.Kingshop.SalesPromotion.Tests
             IWorkbook book = extension == ".xls" ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
             ISheet sheet = book.CreateSheet("Sheet1");
             for (int r = 0; r < rows.Length; r++)
-                for (int c = 0; c < rows[r].Length; c++) sheet.CreateRow(r).CreateCell(c);
-            for (int r = 0; r < rows.Length; r++)
-                for (int c = 0; c < rows[r].Length; c++) sheet.GetRow(r).GetCell(c, MissingCellPolicy.CREATE_NULL_AS_BLANK).SetCellValue(rows[r][c]);
+            {
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < rows[r].Length; c++) row.CreateCell(c).SetCellValue(rows[r][c]);
+            }
             using (FileStream stream = File.Create(path)) book.Write(stream);
             return path;
         }

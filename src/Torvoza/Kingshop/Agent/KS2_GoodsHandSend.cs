@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Npgsql;
 using Torvoza.Core;
 
@@ -26,7 +27,7 @@ namespace Torvoza.Kingshop.Agent
         /// <summary>The rules matching the filter rows; a filter whose value is empty adds no condition.</summary>
         public static DataSet Find(DataSet filter)
         {
-            string sql = "select " + string.Join(", ", System.Array.ConvertAll(Fields, f => f.ToLower() + " as \"" + f + "\"")) + ", id as \"ID\" from goodshandsend where true";
+            string sql = "select " + string.Join(", ", Fields.Select(f => f.ToLower() + " as \"" + f + "\"")) + ", id as \"ID\" from goodshandsend where true";
             List<object> values = new List<object>();
             foreach (DataRow row in filter.Tables[0].Rows)
             {
@@ -42,8 +43,8 @@ namespace Torvoza.Kingshop.Agent
         /// <summary>In one transaction, updates each row that has an ID and inserts each that has none; false when the database refuses.</summary>
         public static bool SaveGoodsHandSendSetting(DataTable table)
         {
-            string insert = "insert into goodshandsend (" + string.Join(", ", Fields) + ") values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)";
-            string update = "update goodshandsend set " + string.Join(", ", System.Array.ConvertAll(Fields, f => f + " = @p" + System.Array.IndexOf(Fields, f))) + " where id = @p12";
+            string insert = "insert into goodshandsend (" + string.Join(", ", Fields) + ") values (" + string.Join(", ", Fields.Select((f, i) => "@p" + i)) + ")";
+            string update = "update goodshandsend set " + string.Join(", ", Fields.Select((f, i) => f + " = @p" + i)) + " where id = @p" + Fields.Length;
             try
             {
                 using (NpgsqlConnection connection = DbHelper.Open())
