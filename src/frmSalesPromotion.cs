@@ -405,7 +405,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                 {
                     if (ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("Type")).Trim() == "满就送" && this.gvSalesPromotion.FocusedColumn.FieldName == "BuyBarcode")
                     { return; }
-                    if (ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("BuyBarcode")).Trim() == "" || ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("SendBarcode")).Trim() == "")
+                    if ((ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("Type")).Trim() != "满就送" && ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("BuyBarcode")).Trim() == "") || ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedRowCellValue("SendBarcode")).Trim() == "")
                     {
                         EnterToGetGoods();
                     }
@@ -477,8 +477,10 @@ namespace Torvoza.Kingshop.SalesPromotion
                
                DataRow dr = this.gvSalesPromotion.GetDataRow(e.RowHandle);
                // A new row takes its type from the saved priority option, so its default type
-               // follows the choice saved with 优先级配置.
-               dr["Type"] = KS2_Commons.GetOptionsData("KS2_GoodsLevelSetting");
+               // follows the choice saved with 优先级配置; a choice that is not a type (叠加赠送)
+               // gives the first type.
+               string lv = KS2_Commons.GetOptionsData("KS2_GoodsLevelSetting");
+               dr["Type"] = cmbYouXianJi.Items.Contains(lv) ? lv : cmbYouXianJi.Items[0];
                dr["PaymentAmount"] = 0;
                // A new row starts with amount 0 and one gift.
                dr["SendQuantity"] = 1;
@@ -645,10 +647,11 @@ namespace Torvoza.Kingshop.SalesPromotion
                FormImport frmImport = new FormImport("SalesPromotion", "促销设置.xls", "促销设置");
                frmImport.ShowDialog();
 
-               if (frmImport.DialogResult != DialogResult.OK) return bResult;
+               if (frmImport.DialogResult != DialogResult.OK) { frmImport.Dispose(); return bResult; }
 
                string fullFilename = frmImport.SelectFileName;
                string formatString = frmImport.FormatString;
+               frmImport.Dispose();
 
                Hashtable ht = new Hashtable();
 
@@ -779,6 +782,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                    {
                        FormImportError frmError = new FormImportError(dtErrorImport);
                        frmError.ShowDialog();
+                       frmError.Dispose();
                    }
                    else//数据正确
                    {

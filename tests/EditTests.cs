@@ -53,6 +53,11 @@ namespace Torvoza.Kingshop.SalesPromotion.Tests
                 screen.Grid.EndEdit();
                 screen.Edit(4, "StartDate", "2026-07-01 08:00");
                 Assert.Equal(new object[] { "TB002", new DateTime(2026, 7, 1, 8, 0, 0) }, new[] { row["KSCustomer_ID"], row["StartDate"] });
+                // A saved priority that is not a type (叠加赠送) gives a new row the first type.
+                screen.Get<RadioGroup>("radioGroup1").SelectedIndex = 3;
+                screen.Click("优先级配置");
+                screen.NewItemRow.PerformClick();
+                Assert.Equal("买N送N", screen.Rules.Rows[5]["Type"]);
             }
         }
 
