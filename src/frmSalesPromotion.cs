@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -66,9 +65,6 @@ namespace Torvoza.Kingshop.SalesPromotion
         private DevExpress.XtraBars.BarButtonItem btnEdit;
         private DevExpress.XtraBars.BarButtonItem btnCancel;
         private DataTable _DsMain= null;
-        private DataTable _ImportData = null;//DataTable
-        private DataTable _ImportDataTable = null;//DataTable
-        private DataSet _ds = new DataSet();
 
         private const string ModuleName = "促销设置";
         private const string FileName = "Torvoza.Kingshop.SalesPromotion.dll";
@@ -181,13 +177,12 @@ namespace Torvoza.Kingshop.SalesPromotion
         //刷新数据
         private void GetRefreshData()
         {
-            DataSet ds = GetFilter();
             // A null result leaves the previous table and grid contents in place.
-            DataSet _ds = KS2_GoodsHandSend.Find(ds);
-            if (_ds != null)
+            DataSet ds = KS2_GoodsHandSend.Find(GetFilter());
+            if (ds != null)
             {
-                this._DsMain = _ds.Tables[0];
-                this.dgSalesPromotion.DataSource = _ds.Tables[0];
+                this._DsMain = ds.Tables[0];
+                this.dgSalesPromotion.DataSource = ds.Tables[0];
                 this.gvSalesPromotion.BestFitColumns();
             }
         }
@@ -203,7 +198,7 @@ namespace Torvoza.Kingshop.SalesPromotion
             {
                 BusinessCommon.ShowMessage("促销配置成功！", "提示");
                 setControlState(false);
-                BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "保存", "原货品条码：" + (_DsMain.Rows.Count > 0 ? _DsMain.Rows[0]["BuyBarcode"].ToString() : ""),"");
+                BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "保存", "原货品条码：" + (_DsMain.Rows.Count > 0 ? _DsMain.Rows[0]["BuyBarcode"].ToString() : ""),"");
                 GetRefreshData();
             }
         }
@@ -221,7 +216,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                 return;
             }
 
-            BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "删除", "原货品条码：" + this.gvSalesPromotion.GetFocusedDataRow()["BuyBarcode"].ToString(), "");
+            BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "删除", "原货品条码：" + this.gvSalesPromotion.GetFocusedDataRow()["BuyBarcode"].ToString(), "");
 			KS2_GoodsHandSend.Delete(ConvertService.ConvertToString(this.gvSalesPromotion.GetFocusedDataRow()["ID"]), GlobalObject.UserID);
             gvSalesPromotion.DeleteRow(this.gvSalesPromotion.FocusedRowHandle);
             // AcceptChanges drops the deleted row from the table so a later save does not send it
@@ -244,7 +239,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                 gvSalesPromotion.ExportToXls(fileDialog.FileName.EndsWith(".xls", System.StringComparison.OrdinalIgnoreCase) ? fileDialog.FileName : fileDialog.FileName + ".xls");
                 this.gvSalesPromotion.Columns["GroupName"].VisibleIndex = 8;
                 BusinessCommon.ShowMessage("导出成功", "提示");
-                BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "导出", "","");
+                BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "导出", "","");
             }
         }
 
@@ -259,7 +254,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                 {
                     this.dgSalesPromotion.DataSource = _DsMain;
                     BusinessCommon.ShowMessage("导入成功", "提示");
-                    BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "导入", "", "");
+                    BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "导入", "", "");
                     GetRefreshData();
                 }
             
@@ -276,7 +271,7 @@ namespace Torvoza.Kingshop.SalesPromotion
             KS2_Commons.SavaOptions("KS2_GoodsLevelSetting", GoodsLevel);
 
             BusinessCommon.ShowMessage("优先级配置成功", "提示");
-            BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "优先级配置", GoodsLevel, "");
+            BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "优先级配置", GoodsLevel, "");
         }
 
         private void btnXiaZai_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -301,7 +296,7 @@ namespace Torvoza.Kingshop.SalesPromotion
             if (bExport)
             {
                 BusinessCommon.ShowMessage("下载成功", "提示");
-                BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "下载", "","");
+                BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "下载", "","");
             }
         }
 
@@ -521,7 +516,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                            // The picked barcode goes into whichever barcode column has focus; any
                            // column other than BuyBarcode receives it as SendBarcode.
                            DataRow dataRow = gvSalesPromotion.GetDataRow(this.gvSalesPromotion.FocusedRowHandle);
-                           if (ConvertService.ConvertToString(this.gvSalesPromotion.FocusedColumn.FieldName) == "BuyBarcode")
+                           if (this.gvSalesPromotion.FocusedColumn.FieldName == "BuyBarcode")
                                dataRow["BuyBarcode"] = childForm.BarCode;
                            else dataRow["SendBarcode"] = childForm.BarCode;
                        }
@@ -653,8 +648,6 @@ namespace Torvoza.Kingshop.SalesPromotion
                string formatString = frmImport.FormatString;
                frmImport.Dispose();
 
-               Hashtable ht = new Hashtable();
-
                //显示导入等待窗体
                Torvoza.Controls.FormWaiting frmWaiting = new Torvoza.Controls.FormWaiting();
                frmWaiting.Show();
@@ -693,7 +686,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                    dtErrorImport.Columns.Add("错误信息", typeof(string));
 
                    //获取所有的电商渠道信息
-                   DataTable goodProvider = KS2_Customer.GetRightCustomerByPlatform(GlobalObject.UserID,(int)GlobalObject.KingshopVersion, false).Result.Tables[0];
+                   DataTable customers = KS2_Customer.GetRightCustomerByPlatform(GlobalObject.UserID,(int)GlobalObject.KingshopVersion, false).Result.Tables[0];
 
 
                    bool isSendAdd = false;
@@ -718,7 +711,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                        string strEnddate = dr["结束时间"].ToString();
                        // 组号 is optional here, so a sheet without that column passes the 买就送 group
                        // check only when the type is something else.
-                       string strGoup = dtImport.Columns.Contains("组号") ? dr["组号"].ToString().Trim() : "";
+                       string strGroup = dtImport.Columns.Contains("组号") ? dr["组号"].ToString().Trim() : "";
                        
                        // The format checks stop at the first bad row and report its 1-based
                        // position in the sheet, counting data rows only. For example, the third
@@ -739,7 +732,7 @@ namespace Torvoza.Kingshop.SalesPromotion
 
                             //类型为买就送 且组号为空＝》错误信息；
                            if(type == "买就送"){
-                                if (strGoup == "")
+                                if (strGroup == "")
                                 {
                                     BusinessCommon.ShowMessage("第" + line.ToString() + "行组号列为空", "错误");
                                     return bResult;
@@ -769,7 +762,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                        }
                        #region 判断是否存在
                        //判断电商渠道编号
-                       if (goodProvider.Select("KSCustomer_ID='" + kscustomer + "'").Length == 0)
+                       if (customers.Select("KSCustomer_ID='" + kscustomer + "'").Length == 0)
                            AddErrorRow(dtErrorImport, dr, "电商渠道不存在或者已停用");
                        #endregion
 
@@ -792,7 +785,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                            int groupSendQuantity = 0;
                            int groupTotal = 0;
                            string groupSend = "";
-                           string strGoup = dtImport.Columns.Contains("组号") ? dr["组号"].ToString().Trim() : "";
+                           string strGroup = dtImport.Columns.Contains("组号") ? dr["组号"].ToString().Trim() : "";
 
                            // 赠品数量 and 已赠数量 are optional columns; the flags set before the loop say
                            // whether the sheet has them. A blank or non-numeric cell gives 0.
@@ -835,9 +828,9 @@ namespace Torvoza.Kingshop.SalesPromotion
                            // updating the old one. When it matches, the assignments below write
                            // back the same values except IsGroupSendAdd, GroupTotal and
                            // GroupSentQuantity.
-                           if (_DsMain.Select(string.Format("[Type] = '{0}' AND ISNULL(BuyBarcode, '') = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND ISNULL(GroupName, '') = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGoup)).Length != 0)
+                           if (_DsMain.Select(string.Format("[Type] = '{0}' AND ISNULL(BuyBarcode, '') = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND ISNULL(GroupName, '') = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGroup)).Length != 0)
                            {
-                               DataRow drold = _DsMain.Select(string.Format("[Type] = '{0}' AND ISNULL(BuyBarcode, '') = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND ISNULL(GroupName, '') = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGoup))[0];
+                               DataRow drold = _DsMain.Select(string.Format("[Type] = '{0}' AND ISNULL(BuyBarcode, '') = '{1}' AND PaymentAmount= {2} AND SendQuantity = {3} AND SendBarcode = '{4}' AND KSCustomer_ID = '{5}' AND StartDate = '{6}' AND  EndDate = '{7}' AND ISNULL(GroupName, '') = '{8}'", dr["赠送类型"].ToString(), dr["原货品条形码"].ToString(), amount, sendQuantity, dr["赠品条形码"].ToString(), dr["电商渠道编号"].ToString(), dr["开始时间"].ToString(), dr["结束时间"].ToString(), strGroup))[0];
                                drold["Type"] = dr["赠送类型"];
                                drold["BuyBarcode"] = dr["原货品条形码"];
                                drold["PaymentAmount"] = Convert.ToDecimal(amount);//金额
@@ -846,7 +839,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                                drold["KSCustomer_ID"] = dr["电商渠道编号"];
                                drold["StartDate"] = dr["开始时间"];
                                drold["EndDate"] = dr["结束时间"];
-                               drold["GroupName"] = strGoup;
+                               drold["GroupName"] = strGroup;
                                drold["IsGroupSendAdd"] = isSendAddTemp;
                                drold["GroupTotal"] = groupTotal;
                                drold["GroupSentQuantity"] = groupSendQuantity;
@@ -863,7 +856,7 @@ namespace Torvoza.Kingshop.SalesPromotion
                                drnew["KSCustomer_ID"] = dr["电商渠道编号"];
                                drnew["StartDate"] = dr["开始时间"];
                                drnew["EndDate"] = dr["结束时间"];
-                               drnew["GroupName"] = strGoup;
+                               drnew["GroupName"] = strGroup;
                                drnew["IsGroupSendAdd"] = isSendAddTemp;
                                drnew["GroupTotal"] = groupTotal;
                                drnew["GroupSentQuantity"] = groupSendQuantity;
