@@ -1,5 +1,5 @@
 -- Kingshop back office: the tables the promotion screen (促销配置) reads and writes, and sample data
--- to try each of its jobs. Loading it again starts from the same data.
+-- to try all that it does. Loading it again starts from the same data.
 set client_min_messages = warning;
 drop table if exists userright, usercustomer, kscustomer, goods, barcode, goodshandsend, options, operatelog, language cascade;
 
